@@ -1,4 +1,4 @@
-// A plain stand-in for Unity's UI types that the scripts in src/ use. It draws nothing.
+// A plain stand-in for the Unity UI types that src/ uses: it draws nothing.
 namespace UnityEngine.UI;
 
 public class Text : Behaviour

@@ -1,6 +1,5 @@
-// A plain stand-in for the Unity engine: only what the scripts in src/ call, what the host needs to
-// build a scene, and a fixed-step frame loop. It draws nothing and plays no sound; a body has mass
-// 1, no gravity and no collisions.
+// A plain stand-in for the Unity engine: what src/ calls, what a host needs to build a scene, and
+// a frame loop. No drawing, sound, gravity or collisions; every mass is 1.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine;
 
-public enum Space { World, Self }
+public enum Space { Self }
 
 public struct Vector2
 {
@@ -20,7 +19,7 @@ public struct Vector3
 {
     public float x, y, z;
     public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
-    public static Vector3 zero => new Vector3(0, 0, 0);
+    public static Vector3 zero => new Vector3();
     public static Vector3 up => new Vector3(0, 1, 0);
     public static Vector3 back => new Vector3(0, 0, -1);
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -31,7 +30,7 @@ public struct Vector3
 
 public struct Quaternion
 {
-    public static Quaternion identity => new Quaternion();
+    public static Quaternion identity;
 }
 
 public static class Mathf
@@ -47,14 +46,12 @@ public static class Time
 
 public static class Input
 {
-    internal static Dictionary<string, float> axes = new();
-    internal static HashSet<string> down = new(), up = new();
+    // The host sets the axes and adds the buttons that go down or up before a frame.
+    public static Dictionary<string, float> axes = new();
+    public static HashSet<string> down = new(), up = new();
     public static float GetAxisRaw(string axisName) => axes.GetValueOrDefault(axisName);
     public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
     public static bool GetButtonUp(string buttonName) => up.Contains(buttonName);
-    // For the host: an axis keeps its value until it is set again; a button goes down or up.
-    public static void SetAxis(string axisName, float value) => axes[axisName] = value;
-    public static void SetButton(string buttonName, bool pressed) => (pressed ? down : up).Add(buttonName);
 }
 
 public class Object
@@ -70,7 +67,6 @@ public class Object
     public static void Destroy(GameObject obj, float t) => obj.destroyTime = Time.time + t;
 }
 
-// A new object is in the scene; the host takes a prefab out of Engine.objects.
 public class GameObject : Object
 {
     internal List<Component> components = new();
@@ -114,7 +110,7 @@ public class Transform : Component
 {
     Transform parent;
     List<Transform> children = new();
-    // The position is kept relative to the parent; the rotation as angles in degrees.
+    // Relative to the parent; angles in degrees.
     public Vector3 localPosition, eulerAngles;
     public Vector3 position
     {
@@ -160,14 +156,14 @@ public class Camera : Behaviour
     public static Camera main => Engine.objects.Find(o => o.tag == "MainCamera")?.GetComponent<Camera>();
 }
 
-// There is no sound: Play only records that it was asked for.
+// There is no sound.
 public class AudioSource : Behaviour
 {
     public bool played;
     public void Play() => played = true;
 }
 
-// The engine's part for the host: the objects in the scene, and a frame of one fixed step.
+// The engine's part: the objects in the scene, and a frame of one fixed step.
 public static class Engine
 {
     public static List<GameObject> objects = new();
@@ -176,27 +172,28 @@ public static class Engine
 
     public static void Frame()
     {
-        var scripts = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        var scripts = All<MonoBehaviour>();
         Send(scripts.Where(s => started.Add(s)), "Start");
         Send(scripts, "FixedUpdate");
-        foreach (var body in objects.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
+        foreach (var body in All<Rigidbody2D>())
         {
-            body.velocity = new Vector2(body.velocity.x + body.force.x * Time.deltaTime, body.velocity.y + body.force.y * Time.deltaTime);
+            body.velocity.x += body.force.x * Time.deltaTime;
+            body.velocity.y += body.force.y * Time.deltaTime;
             body.force = new Vector2();
             body.transform.position += new Vector3(body.velocity.x, body.velocity.y, 0) * Time.deltaTime;
         }
-        var colliders = objects.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
+        var colliders = All<Collider2D>();
         foreach (var a in colliders)
             foreach (var b in colliders.Where(c => c.isTrigger && c != a))
             {
                 var d = a.transform.position - b.transform.position;
-                if (Math.Abs(d.x) < (a.size.x + b.size.x) / 2 && Math.Abs(d.y) < (a.size.y + b.size.y) / 2)
-                {
+                var stay = Math.Abs(d.x) < (a.size.x + b.size.x) / 2 && Math.Abs(d.y) < (a.size.y + b.size.y) / 2;
+                if (stay)
                     touching.Add((a, b));
-                    Send(a, b, "OnTriggerStay2D");
-                }
-                else if (touching.Remove((a, b)))
-                    Send(a, b, "OnTriggerExit2D");
+                else if (!touching.Remove((a, b)))
+                    continue;
+                foreach (var (self, other) in new[] { (a, b), (b, a) })
+                    Send(self.gameObject.components, stay ? "OnTriggerStay2D" : "OnTriggerExit2D", other);
             }
         Send(scripts, "Update");
         Time.time += Time.deltaTime;
@@ -205,16 +202,12 @@ public static class Engine
         Input.up.Clear();
     }
 
-    static void Send(Collider2D a, Collider2D b, string message)
-    {
-        Send(a.gameObject.components.OfType<MonoBehaviour>(), message, b);
-        Send(b.gameObject.components.OfType<MonoBehaviour>(), message, a);
-    }
+    static List<T> All<T>() => objects.SelectMany(o => o.components.OfType<T>()).ToList();
 
     // The engine's messages are the scripts' own methods, found by name.
-    static void Send(IEnumerable<MonoBehaviour> scripts, string message, params object[] args)
+    static void Send(IEnumerable<Component> scripts, string message, params object[] args)
     {
-        foreach (var s in scripts.ToList())
-            s.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(s, args);
+        foreach (var s in scripts.OfType<MonoBehaviour>())
+            s.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(s, args);
     }
 }
