@@ -96,7 +96,8 @@ public class Player : MonoBehaviour
     {
         Camera.main.GetComponent<CameraFollow>().zoom = 10;
         Camera.main.GetComponent<CameraFollow>().offset = 3;
-        attention.enabled = false;
+        if (attention != null)
+            attention.enabled = false;
         dialog.text = "";
         box.enabled = false;
         interactable = false;

@@ -22,6 +22,7 @@ public class GameTests
     {
         var follow = scene.camera.GetComponent<CameraFollow>();
         var lines = scene.npc.GetComponent<Interact>().dialogues;
+        new GameObject("Zone").AddComponent<Collider2D>().isTrigger = true;
         Assert.EndsWith("marker=off box=off text=\"\"", Run("interact"));
         Run("right 90");
         Assert.EndsWith($"marker=on box=on text=\"{lines[0]}\"", Run("interact"));

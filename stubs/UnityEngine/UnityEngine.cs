@@ -156,7 +156,6 @@ public class Camera : Behaviour
     public static Camera main => Engine.objects.Find(o => o.tag == "MainCamera")?.GetComponent<Camera>();
 }
 
-// There is no sound.
 public class AudioSource : Behaviour
 {
     public bool played;
@@ -192,8 +191,7 @@ public static class Engine
                     touching.Add((a, b));
                 else if (!touching.Remove((a, b)))
                     continue;
-                foreach (var (self, other) in new[] { (a, b), (b, a) })
-                    Send(self.gameObject.components, stay ? "OnTriggerStay2D" : "OnTriggerExit2D", other);
+                Send(a.gameObject.components, stay ? "OnTriggerStay2D" : "OnTriggerExit2D", b);
             }
         Send(scripts, "Update");
         Time.time += Time.deltaTime;
